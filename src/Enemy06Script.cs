@@ -42,9 +42,9 @@ public class Enemy06Script : MonoBehaviour {
 		if (left && !paused) {
 			enemy.transform.position=new Vector3(enemy.transform.position.x + Gameplay.enemySpeed, enemy.transform.position.y, enemy.transform.position.z);
 		}
-		// The pause starts only when a step lands x within 0.01 of centre. A speed above 0.02 per
-		// step can pass over that window with no pause.
-		if (enemy.transform.position.x >=-.01f && enemy.transform.position.x <= .01f && !unPaused) {
+		// The pause starts when a step lands x within 0.03 of centre, a window wider than the 0.05
+		// step, so no step passes over it.
+		if (enemy.transform.position.x >=-.03f && enemy.transform.position.x <= .03f && !unPaused) {
 			paused = true;
 			// Inside FixedUpdate, deltaTime is the fixed step, so this counts the pause length.
 			pausedTimer+=Time.deltaTime;

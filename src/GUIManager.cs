@@ -270,10 +270,21 @@ public class GUIManager : MonoBehaviour {
 	
 	void AdsLocation2()
 	{
+		if (SaveManager.adsLocation == 1)
+			adsLocationButton.sprite = adsLocationButtonTextures[0];
+		else
+			adsLocationButton.sprite = adsLocationButtonTextures[1];
 	}
 	
 	void AdsLocation()
 	{
+		AudioManager.Instance.PlayMenuClick();
+		if (SaveManager.adsLocation == 1)
+			SaveManager.adsLocation = 0;
+		else
+			SaveManager.adsLocation = 1;
+		SaveManager.SaveData();
+		AdsLocation2();
 	}
 	
 	void HideOtherLORSADEX()
@@ -314,6 +325,21 @@ public class GUIManager : MonoBehaviour {
 	
 	public void GPlusToggle()
 	{
+		if (SaveManager.gPlusEnabled == 1)
+		{
+			SaveManager.gPlusEnabled = 0;
+			SaveManager.SaveData();
+			ToggleRefresh();
+		}
+		else
+		{
+			Social.localUser.Authenticate((bool success) => {
+				if (success)
+					SaveManager.gPlusEnabled = 1;
+				SaveManager.SaveData();
+				ToggleRefresh();
+			});
+		}
 	}
 	
 	public void RateThisApp()
@@ -353,10 +379,24 @@ public class GUIManager : MonoBehaviour {
 	
 	public void LeaderBoards()
 	{
+		if (SaveManager.gPlusEnabled == 1)
+			Social.ShowLeaderboardUI();
+		else
+		{
+			googlePlus.gameObject.SetActive(true);
+			questionOpen = true;
+		}
 	}
 	
 	public void Achievements()
 	{
+		if (SaveManager.gPlusEnabled == 1)
+			Social.ShowAchievementsUI();
+		else
+		{
+			googlePlus.gameObject.SetActive(true);
+			questionOpen = true;
+		}
 	}
 	
 	public void mainmenuON()

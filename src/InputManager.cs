@@ -62,9 +62,7 @@ public class InputManager : MonoBehaviour {
 		//Loop through all touches and check each touch's position and phase
 		foreach(Touch touch in Input.touches){
 			
-			// Every touch is tested at the first touch's position, so only one finger really
-			// counts.
-			inputPos = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
+			inputPos = Camera.main.ScreenToWorldPoint(touch.position);
 			inputPos.z=0;
 			
 			if(touch.phase==TouchPhase.Began && touch.phase!=TouchPhase.Canceled)

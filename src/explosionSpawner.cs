@@ -15,7 +15,7 @@ public class explosionSpawner : MonoBehaviour
         if (timer > Random.Range(1f, 6.5f))
         {
             //Instantiate an explosion in an area around the explosion spawner.
-            float xPos = Random.Range(2, -2);
+            float xPos = Random.Range(2f, -2f);
             float yPos = Random.Range(3.5f, -3.5f);
             // World position centred on the origin, not offset by the spawner's own position.
             Instantiate(explosion, new Vector3(xPos, yPos, 0), Quaternion.identity);
