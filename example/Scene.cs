@@ -12,6 +12,9 @@ public class Scene
 	public readonly Gameplay gameplay;
 	public readonly AudioManager audio;
 	public readonly GameObject mainMenu, optionsMenu, gameGUI, otherGames, googlePlus, rateThisApp;
+	public readonly SquaredLogoMovement logo;
+	public readonly WallColors2 walls2;
+	public readonly TitleScreenButtonColors titleColors;
 	public readonly GameObject wallsStationary, leftWall, rightWall, stationaryLeft, background;
 	readonly (string, GameObject)[] shown;
 
@@ -43,15 +46,15 @@ public class Scene
 			Button("Twitter", mainMenu, -1.5f, -4.3f), Button("Website", mainMenu, 1.5f, -4.3f),
 		};
 		Make("Border", mainMenu.transform, 0, 0, null, true).AddComponent<FadeInOut>();
-		var logo = Make("Logo", mainMenu.transform, -1, 2.5f);
-		var logoMovement = logo.AddComponent<SquaredLogoMovement>();
-		logoMovement.speed = 0.02f;
-		logoMovement.xMin = -1;
-		logoMovement.xMax = 1;
-		logoMovement.yMin = 2.5f;
-		logoMovement.yMax = 3.5f;
-		logoMovement.colors = palette;
-		logoMovement.logos = new[] { Make("Logo A", logo.transform, 0, 0, null, true).transform, Make("Logo B", logo.transform, 0, 0.5f, null, true).transform };
+		var logoObject = Make("Logo", mainMenu.transform, -1, 2.5f);
+		logo = logoObject.AddComponent<SquaredLogoMovement>();
+		logo.speed = 0.02f;
+		logo.xMin = -1;
+		logo.xMax = 1;
+		logo.yMin = 2.5f;
+		logo.yMax = 3.5f;
+		logo.colors = palette;
+		logo.logos = new[] { Make("Logo A", logoObject.transform, 0, 0, null, true).transform, Make("Logo B", logoObject.transform, 0, 0.5f, null, true).transform };
 
 		optionsMenu = Make("Options Menu", null, 0, 10);
 		optionsMenu.SetActive(false);
@@ -102,9 +105,11 @@ public class Scene
 
 		// Prefabs, kept out of the scene.
 		var explosion = EngineHost.Prefab("Explosion");
+		explosion.tag = "Explosion";
 		explosion.AddComponent<SpriteRenderer>();
 		explosion.AddComponent<DestroyAfterTime>();
 		var point = EngineHost.Prefab("Point");
+		point.tag = "Point";
 		point.AddComponent<SpriteRenderer>();
 		point.AddComponent<FadeAfterTime>().howLong = 0.25f;
 		var timer = EngineHost.Prefab("Timer Particle");
@@ -213,7 +218,7 @@ public class Scene
 		gameplay.playerPoint = point;
 
 		// WallColors2 reads WallColors.setColor before WallColors clears it, so it comes first.
-		var walls2 = Make("Wall Colors 2").AddComponent<WallColors2>();
+		walls2 = Make("Wall Colors 2").AddComponent<WallColors2>();
 		walls2.colors = palette.Select(c => new Color(c.r / 2, c.g / 2, c.b / 2)).ToArray();
 		walls2.walls = stationary;
 		var walls = Make("Wall Colors").AddComponent<WallColors>();
@@ -225,7 +230,7 @@ public class Scene
 		flash.colors = palette;
 		flash.walls = stationary;
 
-		var titleColors = Make("Title Colors").AddComponent<TitleScreenButtonColors>();
+		titleColors = Make("Title Colors").AddComponent<TitleScreenButtonColors>();
 		titleColors.colors = palette;
 		titleColors.buttons = mainButtons.Select(b => b.transform).ToArray();
 
