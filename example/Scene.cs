@@ -15,7 +15,7 @@ public class Scene
 	public readonly SquaredLogoMovement logo;
 	public readonly WallColors2 walls2;
 	public readonly TitleScreenButtonColors titleColors;
-	public readonly GameObject wallsStationary, leftWall, rightWall, stationaryLeft, background;
+	public readonly GameObject wallsStationary, leftWall, rightWall, stationaryLeft, background, border, hint;
 	readonly (string, GameObject)[] shown;
 
 	static readonly Color[] palette =
@@ -45,7 +45,8 @@ public class Scene
 			Button("RateThisApp", mainMenu, -1.5f, -3.2f), Button("TweetScore2", mainMenu, 1.5f, -3.2f),
 			Button("Twitter", mainMenu, -1.5f, -4.3f), Button("Website", mainMenu, 1.5f, -4.3f),
 		};
-		Make("Border", mainMenu.transform, 0, 0, null, true).AddComponent<FadeInOut>();
+		border = Make("Border", mainMenu.transform, 0, 0, null, true);
+		border.AddComponent<FadeInOut>();
 		var logoObject = Make("Logo", mainMenu.transform, -1, 2.5f);
 		logo = logoObject.AddComponent<SquaredLogoMovement>();
 		logo.speed = 0.02f;
@@ -76,9 +77,10 @@ public class Scene
 		var back = Button("BackFromGame", gameGUI, 1, -1);
 		var score = Make("Score", gameGUI.transform, 0, 4);
 		var highScore = Make("High Score", gameGUI.transform, 0, 1);
-		var hint = Make("Hint", gameGUI.transform, 0, -4, null, true).AddComponent<FadeInAfterTime>();
-		hint.howLong = 1;
-		hint.max = 1;
+		hint = Make("Hint", gameGUI.transform, 0, -4, null, true);
+		var fadeIn = hint.AddComponent<FadeInAfterTime>();
+		fadeIn.howLong = 1;
+		fadeIn.max = 1;
 
 		otherGames = Make("Other Games");
 		otherGames.SetActive(false);

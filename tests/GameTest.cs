@@ -37,15 +37,20 @@ public abstract class GameTest : IDisposable
 	// A new launch: the game's statics as a new process has them, an empty scene, prefs read afresh.
 	protected string Launch(Action<Scene> beforeFirstFrame = null, int seed = 1)
 	{
-		foreach (var (field, value) in initialStatics)
-			field.SetValue(null, value);
-		EngineHost.Reset();
+		FreshStatics();
 		UnityEngine.Random.InitState(seed);
 		var from = output.GetStringBuilder().Length;
 		scene = new Scene();
 		beforeFirstFrame?.Invoke(scene);
 		scene.Launch();
 		return output.ToString()[from..];
+	}
+
+	protected static void FreshStatics()
+	{
+		foreach (var (field, value) in initialStatics)
+			field.SetValue(null, value);
+		EngineHost.Reset();
 	}
 
 	// Runs the commands; returns what they printed.
