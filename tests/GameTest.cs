@@ -32,6 +32,8 @@ public abstract class GameTest : IDisposable
 	{
 		Console.SetOut(console);
 		File.Delete(prefs);
+		// The engine prints a script's exception and goes on, as Unity does: none is expected.
+		Assert.DoesNotContain("error in ", Output);
 	}
 
 	// A new launch: the game's statics as a new process has them, an empty scene, prefs read afresh.
