@@ -59,7 +59,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float pitch = 1;
 
-		public bool isPlaying { get; private set; }
+		bool isPlaying;
 
 		public void Play()
 		{

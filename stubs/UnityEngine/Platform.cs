@@ -56,11 +56,8 @@ namespace UnityEngine
 	// The sign-in service's plain stand-in: the local player signs in and the answer is true.
 	public sealed class LocalUser
 	{
-		public bool authenticated { get; private set; }
-
 		public void Authenticate(Action<bool> callback)
 		{
-			authenticated = true;
 			Console.WriteLine("Play Games: local player signed in");
 			callback(true);
 		}
