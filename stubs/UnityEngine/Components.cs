@@ -35,7 +35,7 @@ namespace UnityEngine
 		// A point test at origin, as src casts with a zero direction: the last box added wins.
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
-			var hit = EngineHost.objects.Where(g => g.InScene && g.activeInHierarchy)
+			var hit = EngineHost.objects.Where(g => g.Live)
 				.SelectMany(g => g.components.OfType<BoxCollider2D>())
 				.LastOrDefault(b => Contains(b, origin));
 			return new RaycastHit2D { collider = hit };

@@ -17,7 +17,8 @@ namespace UnityEngine
 		// Active in the scene only while it and every parent are active.
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-		internal bool InScene => !destroyed && !transform.root.gameObject.prefab;
+		// In the scene (not a prefab, not destroyed) and active there.
+		internal bool Live => !destroyed && !transform.root.gameObject.prefab && activeInHierarchy;
 
 		public GameObject(string name = "New Game Object")
 		{
@@ -48,7 +49,7 @@ namespace UnityEngine
 
 		// Active scene objects only.
 		public static GameObject[] FindGameObjectsWithTag(string tag) =>
-			EngineHost.objects.Where(g => g.tag == tag && g.InScene && g.activeInHierarchy).ToArray();
+			EngineHost.objects.Where(g => g.tag == tag && g.Live).ToArray();
 	}
 
 	public class Component : Object
