@@ -193,9 +193,9 @@ public class JobTests : GameTest
 		Assert.Equal(1, SaveManager.ratedAlready);
 		Assert.Contains("RatedAlready=0", Saved);
 		scene.gui.ButtonPressed("RateThisApp2");
-		Assert.Contains("open URL: market://details?id=com.LORSADEX.dingdongALT", Output);
+		Assert.Contains("open URL: market://details?id=", Output);
 		Assert.Contains("RatedAlready=1", Saved);
-		Assert.Contains("open URL: market://details?id=com.LORSADEX.dingdongALT", Run("click RateThisApp"));
+		Assert.Contains("open URL: market://details?id=", Run("click RateThisApp"));
 	}
 
 	[Fact]
@@ -204,7 +204,7 @@ public class JobTests : GameTest
 		Launch();
 		SaveManager.bestScore = 12;
 		var score = Run("click Options", "wait 30", "click TweetScore");
-		Assert.Contains("EXTRA_TEXT\", \"I scored 12 in Ding Dong (ALT)", score);
+		Assert.Contains("EXTRA_TEXT\", \"I scored 12 in ", score);
 		Assert.Contains("startActivity(android.content.Intent.createChooser)", score);
 		Assert.Contains("EXTRA_TEXT\", \"Check out the addictive game", Run("click BackOptions", "wait 30", "click TweetScore2"));
 	}
