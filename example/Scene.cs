@@ -369,14 +369,19 @@ public class Scene
 	public string Status()
 	{
 		var player = GameObject.FindGameObjectWithTag("PlayerChar");
-		var pickups = new[] { "Power01", "Power02", "Power03", "Power04" }.Sum(t => GameObject.FindGameObjectsWithTag(t).Length);
+		var enemies = GameObject.FindGameObjectsWithTag("EnemyChar").Select(e => $" {e.name}({Place(e.transform)},{e.transform.localScale.y:0.000})");
+		var pickups = new[] { "Power01", "Power02", "Power03", "Power04" }.SelectMany(t => GameObject.FindGameObjectsWithTag(t).Select(p => $" {t}({Place(p.transform)})"));
 		return $"[{string.Join(", ", shown.Where(s => s.Item2.activeInHierarchy).Select(s => s.Item1))}]"
 			+ $" menus {mainMenu.transform.localPosition.y:0.0}/{optionsMenu.transform.localPosition.y:0.0}"
 			+ $" | score \"{gameplay.playerScoreText.text}\" | best \"{gameplay.playerHighScoreText.text}\" | options best \"{gui.playerBestScoreText.text}\""
 			+ (player ? $" | player y {player.transform.position.y:0.00} scale {player.transform.localScale.y:0.000}" : " | no player")
-			+ $" | enemies {GameObject.FindGameObjectsWithTag("EnemyChar").Length} | pickups {pickups}"
+			+ $" | enemies{string.Concat(enemies)} | pickups{string.Concat(pickups)}"
 			+ $" | walls {leftWall.GetComponent<SpriteRenderer>().color} {stationaryLeft.GetComponent<SpriteRenderer>().color}"
 			+ $" | sprites {gui.audioButton.sprite?.name} {gui.musicButton.sprite?.name} {gui.GPlusToggleButton.sprite?.name} {gui.adsLocationButton.sprite?.name}"
-			+ $" | music pitch menu {gui.GameMusicPlayer2.GetComponent<AudioSource>().pitch:0.00} game {gameplay.GameMusicPlayer.GetComponent<AudioSource>().pitch:0.00}";
+			+ $" | music pitch menu {gui.GameMusicPlayer2.GetComponent<AudioSource>().pitch:0.00} game {gameplay.GameMusicPlayer.GetComponent<AudioSource>().pitch:0.00}"
+			+ $" | logo ({Place(logo.transform)}) {logo.logos[0].GetComponent<SpriteRenderer>().color}"
+			+ $" | title {titleColors.buttons[0].GetComponent<SpriteRenderer>().color} | explosions {GameObject.FindGameObjectsWithTag("Explosion").Length}";
 	}
+
+	static string Place(Transform t) => $"{t.position.x:0.00},{t.position.y:0.00}";
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -75,17 +76,17 @@ public class JobTests : GameTest
 	{
 		Launch();
 		PlayStill();
-		Run("wait 90");
+		// Kind, place and scale as the status line shows them.
+		var seen = Regex.Match(Last(Run("wait 90")), @"\| enemies (\w+)\((-?[\d.]+),(-?[\d.]+),([\d.]+)\) \|");
+		Assert.Equal("Enemy01", seen.Groups[1].Value);
+		Assert.InRange(Mathf.Abs(float.Parse(seen.Groups[2].Value)), 5, 7.1f);
+		Assert.InRange(float.Parse(seen.Groups[3].Value), -1.55f, 2.3f);
 		var enemy = Assert.Single(Tagged("EnemyChar"));
-		Assert.Equal("Enemy01", enemy.name);
-		Assert.InRange(Mathf.Abs(enemy.transform.position.x), 5, 7.1f);
-		Assert.InRange(enemy.transform.position.y, -1.55f, 2.3f);
 		Assert.Contains("sound: Glass Sound plays glassBreak", Run("wait 240"));
 		Assert.False(enemy);
 
-		var grower = Object.Instantiate(scene.gameplay.enemyToSpawn[4], new Vector3(), Quaternion.identity);
-		Frames(60);
-		Assert.True(grower.transform.localScale.y > 0.11f);
+		Object.Instantiate(scene.gameplay.enemyToSpawn[4], new Vector3(), Quaternion.identity);
+		Assert.Matches(@"Enemy05\(-?[\d.]+,-?[\d.]+,0\.11\d\)", Last(Run("wait 60")));
 	}
 
 	[Fact]
@@ -99,7 +100,7 @@ public class JobTests : GameTest
 		var end = Run("wait 5");
 		Assert.Contains("sound: Fail Sound plays fail", end);
 		Assert.Contains("sound: Menu Music plays music2_", end);
-		Assert.Contains("no player | enemies 0", Last(end));
+		Assert.Contains("no player | enemies | pickups |", Last(end));
 		Assert.False(timer);
 		Assert.Contains("Best Score=3", Saved);
 		Assert.Contains("Games Played=1", Saved);
