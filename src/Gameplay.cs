@@ -38,10 +38,12 @@ public class Gameplay : MonoBehaviour
 	private float spawnTimer;
 	private float spawnRateMin =  1.25f;
 	private float spawnRateMax = 1.75f;
+	private float nextSpawn;
 
 	public static bool slowMusic = false;
 	public GameObject[] pointToSpawn;
 	private float pointSpawnTimer;
+	private float nextPointSpawn;
 
 	public static bool stopTime;
 	private float stopTimeTimer;
@@ -212,14 +214,14 @@ public class Gameplay : MonoBehaviour
 				}
 
 				// Each landing shortens the spawn window by 0.010 s below score 50 and by 0.005 s
-				// from 50 on. At score 50 the window is 0.75–1.25 s, and it keeps shrinking with
-				// no lower bound.
+				// from 50 on. At score 50 the window is 0.75–1.25 s, and it keeps shrinking while
+				// its start stays above zero.
 				if(playerScore < 50)
 				{
 					spawnRateMin -=0.010f;
 					spawnRateMax -=0.010f;				
 				}
-				else if(playerScore >= 50)
+				else if(playerScore >= 50 && spawnRateMin > 0.005f)
 				{
 					spawnRateMin -=0.005f;
 					spawnRateMax -=0.005f;				
@@ -256,7 +258,7 @@ public class Gameplay : MonoBehaviour
 					spawnRateMin -=0.010f;
 					spawnRateMax -=0.010f;				
 				}
-				else if(playerScore >= 50)
+				else if(playerScore >= 50 && spawnRateMin > 0.005f)
 				{
 					spawnRateMin -=0.005f;
 					spawnRateMax -=0.005f;				
@@ -271,7 +273,7 @@ public class Gameplay : MonoBehaviour
 		}
 
 		//spit out enemies
-		if(spawnTimer > Random.Range(spawnRateMin, spawnRateMax))
+		if(spawnTimer > nextSpawn)
 		{
 			if(playerScore < 8)
 			{
@@ -303,6 +305,7 @@ public class Gameplay : MonoBehaviour
 				Instantiate(enemyToSpawn[Random.Range(0,6)], transform.position, Quaternion.identity);
 				spawnTimer = 0;
 			}
+			nextSpawn = Random.Range(spawnRateMin, spawnRateMax);
 
 
 		}
@@ -310,10 +313,11 @@ public class Gameplay : MonoBehaviour
 			pointSpawnTimer += Time.deltaTime;
 		// The int overload of Random.Range excludes the upper bound, so this threshold is 15–24 s.
 		// pointToSpawn needs 6 entries.
-		if(pointSpawnTimer > Random.Range(15, 25))
+		if(pointSpawnTimer > nextPointSpawn)
 		{
 				Instantiate(pointToSpawn[Random.Range(0, 6)], transform.position, Quaternion.identity);
 				pointSpawnTimer = 0;
+				nextPointSpawn = Random.Range(15, 25);
 		}
 		if(doubleCheck)
 		{
@@ -478,6 +482,8 @@ public class Gameplay : MonoBehaviour
 		spawnRateMax = 1.75f;
 		spawnTimer = 0;
 		pointSpawnTimer = 0;
+		nextSpawn = Random.Range(spawnRateMin, spawnRateMax);
+		nextPointSpawn = Random.Range(15, 25);
 		slowMusic = false;
 		GUIManager.slowMusic2 = true;
 		GameMusicPlayer.gameObject.GetComponent<AudioSource>().pitch = 1;

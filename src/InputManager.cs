@@ -69,7 +69,7 @@ public class InputManager : MonoBehaviour {
 			{
 				hit = Physics2D.Raycast(inputPos, new Vector2(0.0f, 0.0f), .1f, mask);
 				if(hit.collider!=null) {
-					if(!GUIManager.disableTouch)
+					if(!GUIManager.disableTouch && !button)
 						ButtonPressed(hit.transform);
 				}
 			}

@@ -49,7 +49,8 @@ public class ResolutionManager : MonoBehaviour
 	
 	/// <summary>
 	/// Checks in order and takes the first aspect within 0.01, so order matters where the ranges
-	/// overlap. An aspect that matches nothing falls back to a factor of 1.5.
+	/// overlap; 2x3 leaves to .6586621 the aspects nearer to it. An aspect that matches nothing
+	/// falls back to a factor of 1.5.
 	/// </summary>
 	void CalculateAspectRatio()
 	{
@@ -61,7 +62,7 @@ public class ResolutionManager : MonoBehaviour
         {
             scaleFactor = scale3x4;
         }
-        else if (Mathf.Abs(Camera.main.aspect - .6660448f) < .01f) //2x3
+        else if (Mathf.Abs(Camera.main.aspect - .6660448f) < .01f && Mathf.Abs(Camera.main.aspect - .6660448f) < Mathf.Abs(Camera.main.aspect - .6586621f)) //2x3
         {
             scaleFactor = scale2x3;
         }

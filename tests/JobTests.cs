@@ -307,7 +307,7 @@ public class JobTests : GameTest
 		var titleChanges = 0;
 		GameObject explosion = null;
 		int appeared = 0, gone = 0;
-		for (int frame = 1; frame <= 400; frame++)
+		for (int frame = 1; frame <= 520; frame++)
 		{
 			var colour = logoColour.color;
 			var title = TitleScreenButtonColors.currentColor;
@@ -334,9 +334,9 @@ public class JobTests : GameTest
 		int right = seen.FindIndex(p => p.x == 1), up = seen.FindIndex(p => p.y == 3.5f);
 		int left = seen.FindIndex(up, p => p.x == -1), down = seen.FindIndex(left, p => p.y == 2.5f);
 		Assert.True(0 < right && right < up && up < left && left < down, $"{right} {up} {left} {down}");
-		Assert.InRange(recoloured.Count, 10, 13);
+		Assert.InRange(recoloured.Count, 14, 17);
 		Assert.All(recoloured.Zip(recoloured.Skip(1), (a, b) => b - a), gap => Assert.InRange(gap, 30, 32));
-		Assert.InRange(titleChanges, 2, 3);
+		Assert.InRange(titleChanges, 3, 4);
 		Assert.InRange(gone - appeared, 120, 122);
 	}
 }
