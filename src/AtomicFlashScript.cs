@@ -13,7 +13,7 @@ public class AtomicFlashScript : MonoBehaviour {
     private float changeTimer = 0;
 	void Start () {
         // colors must hold at least one entry.
-        currentColor = colors[UnityEngine.Random.Range(0, colors.Length)];
+        currentColor = colors[Random.Range(0, colors.Length)];
 	}
 	
 	// Update is called once per frame
@@ -26,12 +26,12 @@ public class AtomicFlashScript : MonoBehaviour {
             {
                 // Each frame closes 15% of the gap to the shared target, so walls blend instead of
                 // jumping.
-                wall.GetComponent<SpriteRenderer>().color = Color.Lerp(wall.GetComponent<SpriteRenderer>().color, AtomicFlashScript.currentColor, .15f);
+                wall.GetComponent<SpriteRenderer>().color = Color.Lerp(wall.GetComponent<SpriteRenderer>().color, currentColor, .15f);
             }
             // A new target is picked roughly every 0.15 seconds.
             if (changeTimer > .15f)
             {
-                AtomicFlashScript.currentColor = colors[UnityEngine.Random.Range(0, colors.Length)];
+                currentColor = colors[Random.Range(0, colors.Length)];
                 changeTimer = 0;
             }
         }
