@@ -83,7 +83,7 @@ public class GUIManager : MonoBehaviour {
 			mainmenuOFF();
 			gameGUIOFF();
 		}
-		AdsLocation2();
+		AdsLocationRefresh();
 		
 		// Every transform in toLeft is pinned 0.46 units right of the screen's left edge, whatever
 		// the aspect ratio.
@@ -268,7 +268,7 @@ public class GUIManager : MonoBehaviour {
 		}
 	}
 	
-	void AdsLocation2()
+	void AdsLocationRefresh()
 	{
 		if (SaveManager.adsLocation == 1)
 			adsLocationButton.sprite = adsLocationButtonTextures[0];
@@ -284,7 +284,7 @@ public class GUIManager : MonoBehaviour {
 		else
 			SaveManager.adsLocation = 1;
 		SaveManager.SaveData();
-		AdsLocation2();
+		AdsLocationRefresh();
 	}
 	
 	void HideOtherLORSADEX()
