@@ -33,11 +33,11 @@ public class AudioManager : MonoBehaviour
 
 	static AudioManager instance;
 
-	int randChoice0;
+	int glassBreaksPlayed;
 	int randChoice01;
 	int randChoice;
 	int randChoice2;
-	int randChoice3;
+	int glassBreakChoice;
 
 	public static bool switchMusic2;
 	
@@ -224,13 +224,13 @@ public class AudioManager : MonoBehaviour
 	{
 		// The null check uses the previous index, and a new index in 0–1 is drawn after it, so
 		// glassBreak needs at least 2 clips.
-		if(glassBreak[randChoice3] && audioEnabled)
+		if(glassBreak[glassBreakChoice] && audioEnabled)
 		{
-			randChoice3 = Random.Range(0, 2);
+			glassBreakChoice = Random.Range(0, 2);
 
-			GlassBreakPlayer.clip = glassBreak[randChoice3];
+			GlassBreakPlayer.clip = glassBreak[glassBreakChoice];
 			GlassBreakPlayer.Play();
-			randChoice0++;
+			glassBreaksPlayed++;
 		}
 	}
 
