@@ -432,10 +432,10 @@ public class Gameplay : MonoBehaviour
 		}
 		scoreVisible.gameObject.SetActive(true);
 		// Objects tagged "Timer" are removed so that none outlive the round.
-		GameObject[] Timers = GameObject.FindGameObjectsWithTag("Timer");
-		foreach(GameObject Timer in Timers)
+		GameObject[] timers = GameObject.FindGameObjectsWithTag("Timer");
+		foreach(GameObject timer in timers)
 		{
-			Destroy(Timer);
+			Destroy(timer);
 		}
 
 		AudioManager.Instance.StopTickTock();

@@ -85,15 +85,15 @@ public class Power01Script : MonoBehaviour
             else if (gameObject.tag == "Power02")
             {
                 // With no enemies found, no fail sound plays and only the pickup itself explodes.
-                GameObject[] g = GameObject.FindGameObjectsWithTag("EnemyChar");
-                for (int count = 0; count < g.Length; count++)
+                GameObject[] enemies = GameObject.FindGameObjectsWithTag("EnemyChar");
+                for (int count = 0; count < enemies.Length; count++)
                 {
                     //Play SFX,
                     AudioManager.Instance.PlayFail();
                     //instantiate KABOOOOOOOOOOOOOOM
-                    Instantiate(explosion, g[count].transform.position, Quaternion.identity);
+                    Instantiate(explosion, enemies[count].transform.position, Quaternion.identity);
                     //and get rid of the enemy.
-                    Destroy(g[count]);
+                    Destroy(enemies[count]);
                 }
                 Instantiate(explosion, transform.position, Quaternion.identity);
                 Destroy(gameObject);
