@@ -12,7 +12,7 @@ public class Gameplay : MonoBehaviour
 	public static int playerScore;
 	public static int playerBestScore;
 	float timedButtons;
-	bool timedButtons1;
+	bool timingButtons;
 	private bool 		doItOnce = true;
 	public GameObject 	mainCamera;
 	public GameObject 	replayButton;
@@ -54,7 +54,7 @@ public class Gameplay : MonoBehaviour
 
 	void Shrink()
 	{
-		timedButtons1 = true;
+		timingButtons = true;
 	}
 
 	void Start()
@@ -73,17 +73,17 @@ public class Gameplay : MonoBehaviour
 	/// </summary>
 	void Update()
 	{
-		if(timedButtons1)
+		if(timingButtons)
 		{
 			timedButtons += Time.deltaTime;
 			// The end-of-round buttons and high score appear 0.5 s after Shrink() sets
-			// timedButtons1.
+			// timingButtons.
 			if(timedButtons >= 0.5f)
 			{
 				backButton.gameObject.SetActive(true);
 				replayButton.gameObject.SetActive(true);
 				highScoreVisible.gameObject.SetActive(true);
-				timedButtons1 = false;
+				timingButtons = false;
 				timedButtons = 0;
 			}
 		}
@@ -405,7 +405,7 @@ public class Gameplay : MonoBehaviour
 		// leaving mid-round still counts the game and saves it.
 		if(backToMainCheck)
 		{
-			timedButtons1 = false;
+			timingButtons = false;
 			timedButtons = 0;
 			collided = true;
 			highScoreVisible.gameObject.SetActive(false);
